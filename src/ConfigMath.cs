@@ -1,4 +1,4 @@
-using RandomMgr;
+using static RandomMgr;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,0 +1,21 @@
+public enum ESymbols
+{
+	eInvalid,
+	eSymL1,
+	eSymL2,
+	eSymL3,
+	eSymM1,
+	eSymM2,
+	eSymM3,
+	eSymH1,
+	eSymH2,
+	eSymH3,
+	eSymH4,
+	eSymH5,
+	eSymWild,
+	eSymWild2,
+	eSymWildSpecial,
+	eSymBonus4,
+	eSymScatter,
+	eSymProgressive,
+}

@@ -1,0 +1,4 @@
+public interface IMoveStartedCallBack
+{
+	void MoveStarted(SgoMove mover);
+}

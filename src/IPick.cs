@@ -1,0 +1,4 @@
+public interface IPick
+{
+	void SetMath(RandomMgr.SWeightedList[][] pickLevelVals, RandomMgr.SWeightedList[] pickLevelPoop);
+}
