@@ -66,7 +66,6 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public int GetClipCount() { return states.Count; }
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.Playing; }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{

@@ -2,7 +2,7 @@
 using System;
 #pragma warning disable CS0414 // events raised only where the stand-in answers
 
-public enum GameCirclePopupLocation { TOP_LEFT, TOP_CENTER, TOP_RIGHT, BOTTOM_LEFT, BOTTOM_CENTER, BOTTOM_RIGHT, TOP = TOP_CENTER }
+public enum GameCirclePopupLocation { TOP }
 
 public class AGSClient
 {

@@ -66,18 +66,19 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component AddComponent(Type type)
+		Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
 					if (t != null && GetComponent(t) == null) AddComponent(t);
 			var c = (Component)Activator.CreateInstance(type, true);
+			if (c is MonoBehaviour) FillDefaults(c, typeof(MonoBehaviour));
 			c.Attach(this);
 			if (activeCache && !Player.loading) c.Activate();
 			return c;
 		}
 
-		public Component GetComponent(Type type)
+		Component GetComponent(Type type)
 		{
 			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
 			return null;
@@ -108,18 +109,18 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		public T[] GetComponentsInChildren<T>()
 		{
 			var list = new List<T>();
-			Collect(list, includeInactive);
+			Collect(list);
 			return list.ToArray();
 		}
 
-		void Collect<T>(List<T> list, bool includeInactive)
+		void Collect<T>(List<T> list)
 		{
-			if (!includeInactive && !activeInHierarchy) return;
+			if (!activeInHierarchy) return;
 			foreach (Component c in components) if (c is T t) list.Add(t);
-			foreach (Transform child in transform.children) child.go.Collect(list, includeInactive);
+			foreach (Transform child in transform.children) child.go.Collect(list);
 		}
 
 		// Calls the method on every MonoBehaviour of an active object, with the argument if the receiver takes one.

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Return = 13, Escape = 27, Space = 32,
+		None = 0, Escape = 27,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		JoystickButton0 = 330,
 	}
@@ -15,14 +15,13 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public static class Input
 	{
-		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static List<Touch> touchList = new List<Touch>();
 		static bool mouseHeld, mouseDown, mouseUp;
 
@@ -31,13 +30,11 @@ namespace UnityEngine
 		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		public static bool GetKey(KeyCode key) { return pressed.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(string name) { return held.Contains(Key(name)); }
+		public static bool GetKey(string name) { return pressed.Contains(Key(name)); }
 		public static bool GetKeyDown(string name) { return down.Contains(Key(name)); }
-		public static bool GetKeyUp(string name) { return up.Contains(Key(name)); }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
@@ -47,15 +44,15 @@ namespace UnityEngine
 		}
 
 		// Host: press or release a key.
-		public static void SetKey(KeyCode key, bool isHeld)
+		public static void SetKey(KeyCode key, bool held)
 		{
-			if (isHeld ? held.Add(key) : held.Remove(key)) (isHeld ? down : up).Add(key);
+			if (held ? pressed.Add(key) : pressed.Remove(key)) (held ? down : up).Add(key);
 		}
 
 		// Host: a touch listed for the next frame only.
 		public static void AddTouch(Vector2 position, TouchPhase phase)
 		{
-			touchList.Add(new Touch { fingerId = touchList.Count, position = position, phase = phase });
+			touchList.Add(new Touch { position = position, phase = phase });
 		}
 
 		// Host: the mouse's position and its left button.
@@ -79,7 +76,7 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			EndFrame();
-			held.Clear();
+			pressed.Clear();
 			mouseHeld = false;
 			mousePosition = Vector3.zero;
 		}

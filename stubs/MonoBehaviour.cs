@@ -88,7 +88,7 @@ namespace UnityEngine
 				if (c.owner == this && c.method == methodName) c.stopped = true;
 		}
 
-		public void StopAllCoroutines()
+		internal void StopAllCoroutines()
 		{
 			foreach (Coroutine c in Player.routines)
 				if (c.owner == this) c.stopped = true;

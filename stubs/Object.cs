@@ -58,8 +58,6 @@ namespace UnityEngine
 			return all.FindAll(o => type.IsInstanceOfType(o) && IsActive(o)).ToArray();
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 		public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
 
 		// Destroy waits for the end of the frame, as Unity's does.
@@ -145,15 +143,40 @@ namespace UnityEngine
 		{
 			for (Type t = src.GetType(); t != stop && t != null; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && Serialized(f.FieldType))
-						f.SetValue(dst, Remap(f.GetValue(src), map));
+					if (Kept(f)) f.SetValue(dst, Remap(f.GetValue(src), map));
+		}
+
+		static bool Kept(FieldInfo f)
+		{
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && Serialized(f.FieldType);
+		}
+
+		// As Unity's serialiser leaves a new component: no null strings, arrays, lists or serialisable objects.
+		internal static void FillDefaults(object o, Type stop, int depth = 0)
+		{
+			for (Type t = o.GetType(); t != stop && t != null; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					if (!Kept(f) || ft.IsValueType || typeof(Object).IsAssignableFrom(ft) || f.GetValue(o) != null) continue;
+					object v = ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : depth < 7 ? New(ft) : null;
+					f.SetValue(o, v);
+					if (v != null && !(v is string) && !(v is IEnumerable)) FillDefaults(v, typeof(object), depth + 1);
+				}
+		}
+
+		static object New(Type t)
+		{
+			return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null ? null : Activator.CreateInstance(t, true);
 		}
 
 		static bool Serialized(Type t)
 		{
 			if (t.IsPrimitive || t.IsEnum || t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
-			if (t.IsArray) return t.GetArrayRank() == 1 && Serialized(t.GetElementType());
-			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serialized(t.GetGenericArguments()[0]);
+			Type element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+			// Unity keeps no nested arrays or lists.
+			if (element != null) return (!t.IsArray || t.GetArrayRank() == 1) && (element == typeof(string) || !typeof(IEnumerable).IsAssignableFrom(element)) && Serialized(element);
+			if (t.IsGenericType) return false;
 			return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
 		}
 
@@ -167,7 +190,8 @@ namespace UnityEngine
 				for (int i = 0; i < a.Length; i++) b.SetValue(Remap(a.GetValue(i), map), i);
 				return b;
 			}
-			object copy = Activator.CreateInstance(v.GetType(), true);
+			object copy = New(v.GetType());
+			if (copy == null) return v;
 			if (v is IList list)
 				foreach (object x in list) ((IList)copy).Add(Remap(x, map));
 			else

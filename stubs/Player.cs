@@ -1,6 +1,7 @@
 // The host's side of the stand-in (not Unity's API): builds a scene, steps the player loop and records what the player would see or hear.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -59,9 +60,14 @@ namespace UnityEngine
 				loading = false;
 			}
 			foreach (Object o in Object.all.ToArray())
-				if (o is GameObject g && !g.destroyed) g.activeCache = g.activeInHierarchy;
+			{
+				if (!(o is GameObject g) || g.destroyed) continue;
+				if (g.activeCache && !g.activeInHierarchy)
+					foreach (Component c in g.components.ToArray()) c.Deactivate();
+				g.activeCache = g.activeInHierarchy;
+			}
 			foreach (Object o in Object.all.ToArray())
-				if (o is Component c && !c.destroyed && !c.awoken && c.go.activeCache) c.Activate();
+				if (o is Component c && !c.destroyed && c.go.activeCache) c.Activate();
 		}
 
 		static bool Runs(MonoBehaviour mb)
@@ -116,10 +122,15 @@ namespace UnityEngine
 			for (int i = 0; i < steps; i++) Step();
 		}
 
+		// While a WWW request is unanswered, each frame also waits up to frameTime of real time for it.
 		public static bool RunUntil(Func<bool> done, float maxSeconds)
 		{
 			double end = timeD + maxSeconds - 1e-6;
-			while (!done() && timeD < end) Step();
+			while (!done() && timeD < end)
+			{
+				SpinWait.SpinUntil(() => WWW.inFlight == 0, (int)(frameTime * 1000));
+				Step();
+			}
 			return done();
 		}
 

@@ -57,6 +57,7 @@ namespace UnityEngine
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
+	[RequireComponent(typeof(MeshRenderer))]
 	public sealed class TextMesh : Component
 	{
 		string shown = "";

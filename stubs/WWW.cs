@@ -3,19 +3,22 @@ using System;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction
 	{
+		// Requests not yet answered (Player.RunUntil gives them real time).
+		internal static int inFlight;
 		volatile bool done;
 		byte[] data = new byte[0];
 		string failure;
 
 		public WWW(string url)
 		{
-			this.url = url;
+			Interlocked.Increment(ref inFlight);
 			Task.Run(() => Fetch(url));
 		}
 
@@ -39,9 +42,9 @@ namespace UnityEngine
 				failure = e.Message;
 			}
 			done = true;
+			Interlocked.Decrement(ref inFlight);
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return done; } }
 		public override bool keepWaiting { get { return !done; } }
 		public string error { get { return done ? failure : null; } }
