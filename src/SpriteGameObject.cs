@@ -1,0 +1,86 @@
+using UnityEngine;
+
+// A sprite of the sheet. The art is missing: a blank quad of width x height stands for its image.
+[RequireComponent(typeof(MeshFilter))]
+[RequireComponent(typeof(MeshRenderer))]
+[RequireComponent(typeof(Animation))]
+public class SpriteGameObject : MonoBehaviour
+{
+	[System.Flags]
+	public enum ESpriteImageOriginFlags
+	{
+		ESIOF_BottomLeft = 0,
+		ESIOF_Center = 1,
+	}
+
+	const float kFrameRate = 30.0f;
+
+	public AnimDesc[] animDesc = { new AnimDesc() };
+	public float width = 128;
+	public float height = 128;
+
+	ESpriteImageOriginFlags flags = ESpriteImageOriginFlags.ESIOF_BottomLeft;
+	Texture2D texture; // the stand-in's Material has no mainTexture: the sprite keeps it
+
+	public bool Visible
+	{
+		set { GetComponent<Renderer>().enabled = value; }
+	}
+
+	public ESpriteImageOriginFlags Flags
+	{
+		set
+		{
+			flags = value;
+			BuildQuad();
+		}
+	}
+
+	void Awake()
+	{
+		BuildQuad();
+		// the frame the sprite rests on, which buttons play as "reset"
+		CreateAnimation(new int[] { animDesc[0].FrameIndexes[0] }, "reset", WrapMode.Once);
+	}
+
+	void BuildQuad()
+	{
+		Vector3 origin = Vector3.zero;
+		if ((flags & ESpriteImageOriginFlags.ESIOF_Center) != 0)
+		{
+			origin = new Vector3(-width / 2, -height / 2, 0);
+		}
+		Mesh mesh = new Mesh();
+		mesh.vertices = new Vector3[]
+		{
+			origin,
+			origin + new Vector3(width, 0, 0),
+			origin + new Vector3(0, height, 0),
+			origin + new Vector3(width, height, 0),
+		};
+		GetComponent<MeshFilter>().mesh = mesh;
+	}
+
+	public static SpriteGameObject CreateSpriteGameObject(string name, Vector3 position, bool visible)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.position = position;
+		SpriteGameObject sgo = go.AddComponent<SpriteGameObject>();
+		sgo.Visible = visible;
+		return sgo;
+	}
+
+	public void CreateAnimation(int[] frameIndexes, string animName, WrapMode wrapMode)
+	{
+		AnimationClip clip = new AnimationClip();
+		clip.name = animName;
+		clip.length = frameIndexes.Length / kFrameRate;
+		clip.wrapMode = wrapMode;
+		GetComponent<Animation>().AddClip(clip, animName);
+	}
+
+	public void ReplaceTexture(Texture2D tex)
+	{
+		texture = tex;
+	}
+}
