@@ -508,6 +508,13 @@ public class WheelSimpleFSM : MonoBehaviour, IWheel {
 	{
         this.wheelValues = wheelValues;
         this.wheelValWList = wheelValWList;
+        awardValues = wheelValues[0]; // the credit amounts, stop by stop
+        for (int i = 0; i < awardValues.Length; i++)
+        {
+            if (!valueToStopIndexDict.ContainsKey(awardValues[i]))
+                valueToStopIndexDict[awardValues[i]] = new List<int>();
+            valueToStopIndexDict[awardValues[i]].Add(i);
+        }
     }
 	
 	class InitState : FSMState<WheelSimpleFSM> {

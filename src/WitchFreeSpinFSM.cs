@@ -242,6 +242,7 @@ public class WitchFreeSpinFSM : ReelControlFSM
         evalFreeSpinRetriggerState.AddTransition(AlwaysTransition, evalState);
 
         evalState.AddTransition(LockReelTransition, lockReelState);
+        evalState.AddTransition(SpinWheelTransition, spinWheelState);
 		evalState.AddTransition (NoWinWitchFSTransition, readyState);
         evalState.AddTransition(BucketBonusTransition, witchWildState);
 		evalState.AddTransition (CreditWinTransition, cycleResultsState);
@@ -256,8 +257,12 @@ public class WitchFreeSpinFSM : ReelControlFSM
 
 	    wait2.AddTransition(TimerWaitTransition, readyState);
 		witchSteamState.AddTransition(TimerWaitTransition, witchEvalState);
+        spinWheelState.AddTransition(WheelDoneTransition, witchEvalState);
+        witchEvalState.AddTransition(FiveFreeSpinsAwardedTransition, addFreeSpinState);
+        addFreeSpinState.AddTransition(TimerWaitTransition, readyState);
         witchEvalState.AddTransition(CreditWinTransition, cycleResultsState);
         witchEvalState.AddTransition(NoWinWitchFSTransition, wait2);
+        witchEvalState.AddTransition(BucketBonusTransition, witchWildState); // buckets after the wheel, else no way out
 		
         cycleResultsState.AddTransition(CycleWaitTransition, readyState);
 
@@ -500,6 +505,7 @@ public class WitchFreeSpinFSM : ReelControlFSM
             if (witchRcf)
             {
                 witchRcf.wildRevealed = false;  
+                witchRcf.fiveFreeSpinsAwarded = false;
             }
         }
     }
@@ -648,6 +654,7 @@ public class WitchFreeSpinFSM : ReelControlFSM
             witchFS.freeSpinGameObject.GetComponent<Animation>().Play();
 			t.soundMgr.PlaySound ("gemGlowvC", false, 0.7f);
 			t.numFreeSpins += t.GetNumFreeSpins ();
+            t.ShowRetrigger(t.GetNumFreeSpins());
             t.UpdateFreeSpinDisplay();
 			t.sleepWait = 2.5f;
 		}
