@@ -265,4 +265,26 @@ public class EngineJobsTests
 		Assert.Equal(new Vector3(960, 640, 0), Gizmos.drawn[0].size);
 		Assert.Equal(Color.yellow, Gizmos.drawn[0].color);
 	}
+	[Fact]
+	public void TestCodeDumpsTheMaterialsOnceAndRevealObjectFindsItsChildRenderer()
+	{
+		Player.Reset();
+		testCode dump = null;
+		RevealObject reveal = null;
+		Player.LoadScene(() =>
+		{
+			dump = new GameObject("TestCode").AddComponent<testCode>();
+			GameObject shown = new GameObject("Shown");
+			reveal = shown.AddComponent<RevealObject>();
+			GameObject child = new GameObject("Art");
+			child.transform.parent = shown.transform;
+			child.AddComponent<MeshRenderer>().material.name = "witch";
+		});
+		Assert.Same(reveal.transform.GetChild(0).GetComponent<Renderer>(), reveal.rend);
+		dump.doit = true;
+		Player.Step();
+		Player.Step();
+		Assert.Single(Player.Records.FindAll(r => r.StartsWith("error: DUMP: material witch")));
+		Assert.False(dump.doit);
+	}
 }
