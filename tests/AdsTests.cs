@@ -5,7 +5,7 @@ using Xunit;
 
 public class AdsTests
 {
-	static byte[] Png(int width, int height)
+	internal static byte[] Png(int width, int height)
 	{
 		byte[] png = new byte[33];
 		new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82 }.CopyTo(png, 0);

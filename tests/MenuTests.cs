@@ -30,7 +30,11 @@ public class MenuTests
 	{
 		Player.Reset();
 		PlayerPrefs.DeleteAll();
+		string ads = Application.persistentDataPath;
+		System.IO.File.WriteAllText(System.IO.Path.Combine(ads, "adf.txt"), "3\n1\nMARKET\n1\nXY\nmenu_ad.png\nhttp://example.com/menu_ad\n");
+		System.IO.File.WriteAllBytes(System.IO.Path.Combine(ads, "menu_ad.png"), AdsTests.Png(16, 16));
 		MenuScreen menu = LoadGame();
+		System.IO.File.Delete(System.IO.Path.Combine(ads, "adf.txt"));
 		ReelControlFSM game = menu.baseGameControlFSM;
 		Press(game.spinButton);
 		Player.Run(3f);
@@ -39,6 +43,9 @@ public class MenuTests
 		Assert.False(game.baseCam.enabled);
 		Assert.Contains("text: StatsText: Credits bet: 125 Credits won: " + game.coinOut, string.Join("|", Player.Records));
 		Assert.True(menu.rateMeDialog.GetComponent<Renderer>().enabled);
+		Assert.True(menu.adSGO.GetComponent<Renderer>().enabled);
+		Press(menu.adButton);
+		Assert.Contains("url: http://example.com/menu_ad", Player.Records);
 
 		Press(menu.calreraWebsiteButton);
 		Assert.Contains("url: market://search?q=pub:Example Publisher", Player.Records);

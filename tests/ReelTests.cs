@@ -146,4 +146,30 @@ public class ReelTests
 		Player.Step();
 		Assert.All(reels, r => Assert.True(r.ReadyToSkillStop()));
 	}
+	[Fact]
+	public void PrototypeBonusLiftsTheSymbolsThenRestoresThem()
+	{
+		Player.Reset();
+		Player.LoadScene(ExampleScene.BuildPrototype);
+		ReelGameObject[] reels = ExampleScene.reelSets[0].Value;
+		Player.Step();
+		GUI.Click("Spin!");
+		Player.Step();
+		// the draw is random: land the reels on the bonus's 10, -, 10, -, 10 instead
+		foreach (ReelGameObject r in reels)
+		{
+			r.Spin(10, 0f, 1.2f, false);
+		}
+		Assert.True(Player.RunUntil(() => Player.Records.Contains("log: BONUS!"), 3f));
+		SpriteGameObject lifted = reels[2].GetGameObjectAtIndex(0, string.Empty);
+		Assert.Null(lifted.transform.parent);
+		Assert.True(lifted.GetComponent<BoxCollider>());
+		Assert.Equal(lifted.name, lifted.transform.GetChild(0).name);
+		Assert.Contains("sound: bonus", Player.Records);
+
+		Assert.True(Player.RunUntil(() => lifted.transform.parent == reels[2].transform, 5f));
+		Assert.False(lifted.GetComponent<BoxCollider>());
+		Assert.False(lifted.GetComponent<Rigidbody>());
+		Assert.Equal(0, lifted.transform.GetChildCount());
+	}
 }

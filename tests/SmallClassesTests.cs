@@ -189,6 +189,10 @@ public class SmallClassesTests
 
 		Assert.Equal(presses, listener.presses);
 		Assert.Equal(state, button.ButtonState);
+
+		Input.SetKey(KeyCode.Escape, true);
+		Player.Step();
+		Assert.Contains("quit", Player.Records);
 	}
 
 	[Fact]
