@@ -404,7 +404,7 @@ public class ReelControlFSM : MonoBehaviour
 	{
 		spinPaid = 0;
 		int draws = fantasyMode ? 3 : 1;
-		do
+		while (true)
 		{
 			for (int reel = 0; reel < stops.Length; reel++)
 			{
@@ -414,9 +414,17 @@ public class ReelControlFSM : MonoBehaviour
 					stops[reel] = weighted[rng.GetRange(0, weighted.Length)];
 				}
 			}
+			// the last draw stands without a look at its win: it is evaluated below
+			if (--draws == 0)
+			{
+				break;
+			}
 			ev.SetStopsAndBet(new List<int>(stops), GetNumLinesPlayed(), curLineBetIndex, curLineBet);
+			if (WinTotal() > 0)
+			{
+				break;
+			}
 		}
-		while (--draws > 0 && WinTotal() == 0);
 
 		CheatCheck(stops);
 		ev.SetStopsAndBet(new List<int>(stops), GetNumLinesPlayed(), curLineBetIndex, curLineBet);
@@ -485,7 +493,13 @@ public class ReelControlFSM : MonoBehaviour
 				total += lpw.Pay.Pay * lpw.LineBet * gpw.Multiplier;
 			}
 		}
-		foreach (ScatterPayWin spw in ev.GetScatterPayWins())
+		return total + ScatterTotal(ev.GetScatterPayWins());
+	}
+
+	private static int ScatterTotal(ScatterPayWin[] wins)
+	{
+		int total = 0;
+		foreach (ScatterPayWin spw in wins)
 		{
 			total += spw.ScatterPay.Pay * spw.LineBet;
 		}
@@ -829,12 +843,7 @@ public class ReelControlFSM : MonoBehaviour
 	{
 		public override void DoBeforeEntering(ReelControlFSM t)
 		{
-			int scatterWon = 0;
-			foreach (ScatterPayWin spw in t.scatterPayWins)
-			{
-				scatterWon += spw.ScatterPay.Pay * spw.LineBet;
-			}
-			t.cycleResults.StartMachine(t, t.ev.GetLinePayWins(), t.linePayGroup, t.scatterPayWins, scatterWon, 0);
+			t.cycleResults.StartMachine(t, t.ev.GetLinePayWins(), t.linePayGroup, t.scatterPayWins, ScatterTotal(t.scatterPayWins), 0);
 		}
 
 		public override void DoBeforeLeaving(ReelControlFSM t)
