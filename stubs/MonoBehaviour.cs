@@ -35,16 +35,31 @@ namespace UnityEngine
 		}
 
 		// Calls the named method if this class has one; a returned enumerator runs as a coroutine.
+		// What the method throws is logged as an error, and the caller goes on, as Unity's player does.
 		internal bool Message(string name, object arg = null)
 		{
 			foreach (MethodInfo m in Methods(GetType(), name))
 			{
 				if (!Fits(m, arg)) continue;
-				object result = Call(m, arg);
+				object result;
+				try
+				{
+					result = Call(m, arg);
+				}
+				catch (Exception ex)
+				{
+					LogException(ex);
+					return true;
+				}
 				if (result is IEnumerator e) StartCoroutine(e);
 				return true;
 			}
 			return false;
+		}
+
+		internal static void LogException(Exception e)
+		{
+			Debug.LogError(e.GetType().Name + ": " + e.Message);
 		}
 
 		object Call(MethodInfo m, object arg)
@@ -118,7 +133,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Runs to the next yield and notes what it waits for.
+		// Runs to the next yield and notes what it waits for; a throw is logged and ends the coroutine.
 		internal void Advance()
 		{
 			while (true)
@@ -128,10 +143,11 @@ namespace UnityEngine
 				{
 					more = routine.MoveNext();
 				}
-				catch
+				catch (Exception ex)
 				{
 					done = true;
-					throw;
+					MonoBehaviour.LogException(ex);
+					return;
 				}
 				if (!more)
 				{

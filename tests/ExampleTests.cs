@@ -7,13 +7,19 @@ using Xunit;
 public class ExampleTests
 {
 	// A session in a persistent folder of its own, so that what it saves stays out of the other tests.
-	static string Session(string scene, string commands)
+	// adFile: the ad file saved there by an earlier run
+	static string Session(string scene, string commands, string adFile = null)
 	{
 		string shared = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
 		string own = Path.Combine(shared, "example");
 		if (Directory.Exists(own))
 		{
 			Directory.Delete(own, true);
+		}
+		if (adFile != null)
+		{
+			Directory.CreateDirectory(own);
+			File.WriteAllText(Path.Combine(own, "adf.txt"), adFile);
 		}
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", own);
 		try
@@ -39,6 +45,18 @@ public class ExampleTests
 		Assert.Contains("reels top:", text);
 		Assert.Contains("text: StatsText: Credits bet: 125 ", text);
 		Assert.True(text.IndexOf("screen: Menu") < text.LastIndexOf("screen: BaseCamera"));
+		Player.Reset();
+	}
+
+	// the saved ad file names a picture the folder lacks: the script's exception is logged and the game plays on
+	[Fact]
+	public void AScriptsExceptionIsLoggedAndPlayGoesOn()
+	{
+		Player.Reset();
+		string text = Session("game", "wait 0.1\ntap SpinButton\nwait 3\nquit\n", "2\n1\nMARKET\n1\nXY\nmissing.png\nhttp://example.com/missing\n");
+
+		Assert.Contains("error: FileNotFoundException: ", text);
+		Assert.True(text.IndexOf("error: FileNotFoundException: ") < text.IndexOf("credits: 4875"));
 		Player.Reset();
 	}
 
