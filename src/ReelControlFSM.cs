@@ -355,11 +355,6 @@ public class ReelControlFSM : MonoBehaviour
 		{
 			menuButton.AddListener(gameObject);
 		}
-		// the simulation plays the free spins too: start that game
-		if (runSim && freeSpinGame)
-		{
-			freeSpinGame.enabled = true;
-		}
 		UpdateCreditMeter();
 	}
 
@@ -367,6 +362,12 @@ public class ReelControlFSM : MonoBehaviour
 	{
 		if (runSim)
 		{
+			// the simulation plays the free spins too: that game starts (its Start) before the first simulated game
+			if (freeSpinGame && freeSpinGame.ev == null)
+			{
+				freeSpinGame.enabled = true;
+				return;
+			}
 			SimGame(1000);
 			Debug.Log("Games played " + gamesPlayed + ", won " + winAmt + " (base game " + winAmtLow +
 				"), biggest win " + biggestBaseGameWin + ", EV per bet " + evPerBet);
@@ -527,8 +528,12 @@ public class ReelControlFSM : MonoBehaviour
 		scatterPayWins = ev.GetScatterPayWins();
 		linePayGroup = ev.GetGroupedPayWins();
 		int total = WinTotal();
-		credits += total - spinPaid;
-		coinOut += total - spinPaid;
+		// a simulated game leaves the player's credits and stats as they were
+		if (!sim)
+		{
+			credits += total - spinPaid;
+			coinOut += total - spinPaid;
+		}
 		spinPaid = total;
 
 		if (sim)

@@ -478,6 +478,7 @@ public class WheelSimpleFSM : MonoBehaviour, IWheel {
 		this.numScatters = numScatters - 3;
 		int total = initialCredits;
 		this.betPerLine = betPerLine;
+		SetAwardValues();
 		int idx = rng.ValueFromWeighted(wheelValWList[this.numScatters]);
 		int credits = idx * betPerLine;
 		
@@ -508,9 +509,16 @@ public class WheelSimpleFSM : MonoBehaviour, IWheel {
 	{
         this.wheelValues = wheelValues;
         this.wheelValWList = wheelValWList;
-        awardValues = wheelValues[0]; // the credit amounts, stop by stop
+    }
+
+    // the credit amounts stop by stop at the bet per line, and the stops of each amount
+    void SetAwardValues()
+    {
+        awardValues = new int[wheelValues[0].Length];
+        valueToStopIndexDict.Clear();
         for (int i = 0; i < awardValues.Length; i++)
         {
+            awardValues[i] = wheelValues[0][i] * betPerLine;
             if (!valueToStopIndexDict.ContainsKey(awardValues[i]))
                 valueToStopIndexDict[awardValues[i]] = new List<int>();
             valueToStopIndexDict[awardValues[i]].Add(i);

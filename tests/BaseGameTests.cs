@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -207,15 +208,20 @@ public class BaseGameTests
 		// H1 on every row of the reels but the middle one, which shows all H1 or all L1
 		ConfigMath.SSymbolNameWeights[][] strips = Scene.Strips("g", "g", "g", "g", "g");
 		strips[2] = "g g g 9 9 9".Split(' ').Select((n, i) => new ConfigMath.SSymbolNameWeights(n, 0, 0, 0, 0, i % 3 == 1 ? 1 : 0)).ToArray();
-		Player.LoadScene(() => { game = Scene.Base(strips); game.runSim = true; });
+		Player.LoadScene(() => game = Scene.Base(strips));
 		game.FantasyMode = fantasy;
+		Player.Step();
 
+		// set at run time, as the inspector does; the simulated games leave the player's credits and stats
+		game.runSim = true;
 		Player.Step();
 
 		string log = Player.Records.Single(r => r.StartsWith("log: Games played"));
 		Assert.StartsWith("log: Games played 1000, won ", log);
 		float ev = float.Parse(log.Substring(log.LastIndexOf(' ') + 1));
 		Assert.InRange(ev, evLow, evHigh);
+		Assert.Equal(5000, game.credits);
+		Assert.Equal(0, game.coinOut);
 	}
 
 	[Fact]
@@ -276,6 +282,12 @@ public class BaseGameTests
 		Assert.Contains("TORNADO_EVENT_1", witch.weightedListDict.Keys);
 		Player.Step();
 		Assert.Equal(game.reelDefsArr[0].Select(d => d.symName), game.rgoList[0].spriteArray.Select(s => s.name));
-		Assert.Contains(witch.wheel.SimGame(0, 25, 1, 3), new[] { 5, 10, 25, 50, 100, 250, 500 });
+		Assert.Contains(witch.wheel.SimGame(0, 4, 5, 3), new[] { 25, 50, 125, 250, 500, 1250, 2500 });
+
+		// the simulation, set at run time, plays the free spins too
+		game.runSim = true;
+		Player.Run(0.1f);
+		Match sim = Regex.Match(Player.Records.Last(r => r.StartsWith("log: Games played")), @"won (\d+) \(base game (\d+)\)");
+		Assert.True(long.Parse(sim.Groups[1].Value) > long.Parse(sim.Groups[2].Value));
 	}
 }

@@ -140,8 +140,8 @@ public class FreeSpinTests
 	}
 
 	[Theory]
-	[InlineData(3, 110)]
-	[InlineData(4, 600)]
+	[InlineData(3, 150)]
+	[InlineData(4, 2600)]
 	public void WheelSimGameAwardsTheCreditsDrawnForTheScatters(int scatters, int total)
 	{
 		Player.Reset();
@@ -152,6 +152,6 @@ public class FreeSpinTests
 		RandomMgr.SWeightedList four = new RandomMgr.SWeightedList(new[] { new RandomMgr.SWeightValue(500, 1) });
 		wheel.SetMath(new[] { new[] { 10, 25, 10, 500 }, new[] { 2, 5 } }, new[] { three, four }, null);
 
-		Assert.Equal(total, wheel.SimGame(100, 25, 1, scatters));
+		Assert.Equal(total, wheel.SimGame(100, 4, 5, scatters));
 	}
 }
