@@ -23,6 +23,7 @@ public class Example
 	// texts not yet settled (unchanged for half a second): a meter counting up is printed once it shows its total
 	List<KeyValuePair<int, string>> texts = new List<KeyValuePair<int, string>>();
 	List<bool> spinning = new List<bool>();
+	HashSet<string> achievementsShown = new HashSet<string>();
 
 	public static int Main(string[] args)
 	{
@@ -159,7 +160,7 @@ public class Example
 		return float.Parse(s, CultureInfo.InvariantCulture);
 	}
 
-	// One frame of the player loop, then what changed: texts, the screen (enabled cameras), credits, landed reels.
+	// One frame of the player loop, then what changed: texts, the screen (enabled cameras), credits, achievements shown, landed reels.
 	void Frame()
 	{
 		frame++;
@@ -176,6 +177,17 @@ public class Example
 		{
 			shownCredits = ExampleScene.baseGame.credits;
 			output.WriteLine("credits: " + shownCredits);
+		}
+		CALRERAGameCenter gameCenter = CALRERAGameCenter.FindMgr();
+		if (gameCenter && gameCenter.achievementArr != null)
+		{
+			foreach (SpriteGameObject sgo in gameCenter.achievementArr)
+			{
+				if (sgo.gameObject.activeSelf && achievementsShown.Add(sgo.name))
+				{
+					output.WriteLine("achievement: " + sgo.name);
+				}
+			}
 		}
 		for (int i = 0; i < ExampleScene.reelSets.Count; i++)
 		{

@@ -311,6 +311,13 @@ public static class ExampleScene
 		menu.cashMeter = Meter("CashMeter", menuObject, 4000, 340);
 		menu.statsText = Text("StatsText", menuObject, 4000, -300);
 		gameCenter.bigWinText = Text("BigWinText", menuObject, 4000, -340);
+		// the achievement sprites, as CALRERAGameCenter indexes them: five of a kind of L1..L3, M1..M3, H1..H5
+		string[] achievements = { "five_lp1", "five_lp2", "five_lp3", "five_mp1", "five_mp2", "five_mp3", "five_hp1", "five_hp2", "five_hp3", "five_hp4", "five_hp5" };
+		gameCenter.achievementArr = new SpriteGameObject[achievements.Length];
+		for (int i = 0; i < achievements.Length; i++)
+		{
+			gameCenter.achievementArr[i] = Sprite(achievements[i], menuObject, 3700 + 60 * i, -250, 50, 50);
+		}
 
 		// rate me: its own sprite with the yes and no buttons as children
 		SpriteGameObject rateMe = Sprite("RateMe", menuObject, 4250, -120, 360, 200);

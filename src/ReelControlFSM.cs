@@ -7,6 +7,8 @@ public class ReelControlFSM : MonoBehaviour
 {
 	protected const string cFreeSpinBonusName = "FreeSpins";
 	private const string cCreditsKey = "CREDITS";
+	private const string cCoinInKey = "COIN_IN";
+	private const string cCoinOutKey = "COIN_OUT";
 	private const string cFantasyModeKey = "FANTASY_MODE";
 	private const string cFantasyModeIAPKey = "FANTASY_MODE_IAP";
 	private const long cStartingCredits = 5000;
@@ -318,6 +320,8 @@ public class ReelControlFSM : MonoBehaviour
 	public virtual void Awake()
 	{
 		credits = CALRERAGameCenter.GetInt64(cCreditsKey, cStartingCredits);
+		coinIn = CALRERAGameCenter.GetInt64(cCoinInKey, 0);
+		coinOut = CALRERAGameCenter.GetInt64(cCoinOutKey, 0);
 		fantasyMode = CALRERAGameCenter.GetInt64(cFantasyModeKey, 0) != 0;
 		fantasyModeIAP = (int)CALRERAGameCenter.GetInt64(cFantasyModeIAPKey, 0);
 	}
@@ -354,6 +358,11 @@ public class ReelControlFSM : MonoBehaviour
 		if (menuButton)
 		{
 			menuButton.AddListener(gameObject);
+		}
+		// the menu's toggle shows the saved mode
+		if (menuScreen && menuScreen.fantasyModeButton)
+		{
+			menuScreen.fantasyModeButton.ButtonState = fantasyMode;
 		}
 		UpdateCreditMeter();
 	}
@@ -675,6 +684,7 @@ public class ReelControlFSM : MonoBehaviour
 		CALRERAGameCenter gameCenter = CALRERAGameCenter.FindMgr();
 		if (gameCenter)
 		{
+			gameCenter.PostCreditsInOut(coinIn, coinOut);
 			gameCenter.PostTotalBonusFreeSpins(freeSpinGame.freeSpinsPlayed);
 		}
 	}
@@ -682,6 +692,8 @@ public class ReelControlFSM : MonoBehaviour
 	public void SaveCredits(bool force)
 	{
 		CALRERAGameCenter.SetInt64(cCreditsKey, credits);
+		CALRERAGameCenter.SetInt64(cCoinInKey, coinIn);
+		CALRERAGameCenter.SetInt64(cCoinOutKey, coinOut);
 		if (force)
 		{
 			PlayerPrefs.Save();

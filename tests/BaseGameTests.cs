@@ -175,7 +175,7 @@ public class BaseGameTests
 		Player.Reset();
 		ReelControlFSM game = null;
 		WitchFreeSpinFSM witch = null;
-		Player.LoadScene(() => { game = Scene.Base(); witch = Scene.Witch(game); Scene.Math(game, witch); });
+		Player.LoadScene(() => { game = Scene.Base(); witch = Scene.Witch(game); Scene.Math(game, witch); new GameObject("GameCenter").AddComponent<CALRERAGameCenter>(); });
 		witch.automaticPlay = true;	// no wheel or bucket show
 		Player.Step();
 		game.cheatStops = Scene.Stops(game, "o");
@@ -194,6 +194,7 @@ public class BaseGameTests
 		Assert.True(Player.RunUntil(() => !witch.enabled, 120));
 		Assert.Equal(125, game.coinIn);	// the free spins cost nothing
 		Assert.Equal(credits + witch.credits, game.credits);
+		Assert.Equal(game.coinOut, CALRERAGameCenter.GetInt64("classic_free_credits_won"));
 		Assert.True(game.baseCam.enabled);
 		Assert.False(witch.baseCam.enabled);
 	}

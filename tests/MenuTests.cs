@@ -36,8 +36,10 @@ public class MenuTests
 		MenuScreen menu = LoadGame();
 		System.IO.File.Delete(System.IO.Path.Combine(ads, "adf.txt"));
 		ReelControlFSM game = menu.baseGameControlFSM;
+		game.cheatStops = new int[] { 0, 48, 2, 31, 8 };	// five H1 on the middle line
 		Press(game.spinButton);
 		Player.Run(3f);
+		Assert.True(menu.gameCenter.achievementArr[6].gameObject.activeSelf);
 		Press(game.menuButton);
 		Assert.True(CameraOn(menu));
 		Assert.False(game.baseCam.enabled);
@@ -66,8 +68,19 @@ public class MenuTests
 		Assert.False(CameraOn(menu));
 		Assert.True(game.baseCam.enabled);
 
+		long won = game.coinOut;
+
+		// a restart: the stats go on, the achievement shows, the toggle shows the saved mode and its first tap turns it off
 		Player.Reset();
-		Assert.Equal(0, LoadGame().baseGameControlFSM.credits);
+		menu = LoadGame();
+		game = menu.baseGameControlFSM;
+		Assert.Equal(0, game.credits);
+		Assert.Equal(125, game.coinIn);
+		Assert.Equal(won, game.coinOut);
+		Assert.True(menu.gameCenter.achievementArr[6].gameObject.activeSelf);
+		Press(game.menuButton);
+		Press(menu.fantasyModeButton);
+		Assert.False(game.FantasyMode);
 	}
 
 	[Fact]
