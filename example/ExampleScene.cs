@@ -107,6 +107,7 @@ public static class ExampleScene
 			for (int i = 0; i < strip.Length; i++)
 			{
 				rgo.spriteArray[i] = Sprite(strip[i], rgo.gameObject, x, y, 120, 120);
+				Animated(rgo.spriteArray[i].gameObject, Anim("symbol_win", 1));
 			}
 		}
 		return rgo;

@@ -346,6 +346,11 @@ public class ReelControlFSM : MonoBehaviour
 				strips[reel][stop] = nameToSymbolMap[names[stop]];
 			}
 			rgoList[reel].InitStrip(names, weights);
+			// the win animation that the cycle waits for is each symbol's default clip
+			foreach (SpriteGameObject sgo in rgoList[reel].spriteArray)
+			{
+				sgo.GetComponent<Animation>().clip = symbolAnimation;
+			}
 		}
 		ev = new Evaluator(strips, paylines, linePays, scatterPays);
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// One reel: a strip of symbol sprites (one a stop, children of the reel) that spins and lands on a stop.
+// One reel: a strip of symbol sprites (one a stop, each under a holder that is a child of the reel) that spins and lands on a stop.
 // Rows -1, 0, 1 show the stops before, at and after the stop; row -1 is on top.
 public class ReelGameObject : MonoBehaviour
 {
@@ -12,6 +12,7 @@ public class ReelGameObject : MonoBehaviour
 	public float symbolHeight;					// distance between rows; 0 = the sprites' height
 
 	private int[][] spriteWeightArray;
+	private Transform[] holders;				// each symbol's holder, placed at its row by Layout
 	private int stop;
 	private int targetStop;
 	private float startTime;
@@ -39,6 +40,7 @@ public class ReelGameObject : MonoBehaviour
 			{
 				this.spriteWeightArray[column] = stops;
 			}
+			this.HoldSymbols();
 			this.Layout();
 		}
 	}
@@ -49,10 +51,9 @@ public class ReelGameObject : MonoBehaviour
 		this.spriteArray = new SpriteGameObject[symbolNames.Length];
 		for (int i = 0; i < symbolNames.Length; i++)
 		{
-			SpriteGameObject sgo = SpriteGameObject.CreateSpriteGameObject(symbolNames[i], this.transform.position, false);
-			sgo.transform.parent = this.transform;
-			this.spriteArray[i] = sgo;
+			this.spriteArray[i] = SpriteGameObject.CreateSpriteGameObject(symbolNames[i], this.transform.position, false);
 		}
+		this.HoldSymbols();
 
 		this.spriteWeightArray = new int[cNumColumns][];
 		for (int column = 0; column < cNumColumns; column++)
@@ -168,6 +169,21 @@ public class ReelGameObject : MonoBehaviour
 		this.Layout();
 	}
 
+	// each symbol under a holder of its own, a child of the reel: a symbol taken out and put back (ReelControl's bonus) keeps its row
+	private void HoldSymbols()
+	{
+		this.holders = new Transform[this.spriteArray.Length];
+		for (int i = 0; i < this.spriteArray.Length; i++)
+		{
+			GameObject holder = new GameObject("Stop" + i);
+			holder.transform.parent = this.transform;
+			holder.transform.localPosition = Vector3.zero;
+			this.spriteArray[i].transform.parent = holder.transform;
+			this.spriteArray[i].transform.localPosition = Vector3.zero;
+			this.holders[i] = holder.transform;
+		}
+	}
+
 	// only rows -1..1 visible, one symbol height apart around the reel, row -1 on top
 	private void Layout()
 	{
@@ -178,9 +194,8 @@ public class ReelGameObject : MonoBehaviour
 		}
 		for (int row = -1; row <= 1; row++)
 		{
-			SpriteGameObject sgo = this.GetGameObjectAtIndex(row, string.Empty);
-			sgo.Visible = true;
-			sgo.transform.localPosition = new Vector3(0f, -row * h, 0f);
+			this.GetGameObjectAtIndex(row, string.Empty).Visible = true;
+			this.holders[this.GetStopAtIndex(row)].localPosition = new Vector3(0f, -row * h, 0f);
 		}
 	}
 }

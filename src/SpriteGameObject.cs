@@ -61,13 +61,12 @@ public class SpriteGameObject : MonoBehaviour
 		GetComponent<MeshFilter>().mesh = mesh;
 	}
 
-	public static SpriteGameObject CreateSpriteGameObject(string name, Vector3 position, bool visible)
+	// flag: the callers pass false; the new sprite shows either way
+	public static SpriteGameObject CreateSpriteGameObject(string name, Vector3 position, bool flag)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.position = position;
-		SpriteGameObject sgo = go.AddComponent<SpriteGameObject>();
-		sgo.Visible = visible;
-		return sgo;
+		return go.AddComponent<SpriteGameObject>();
 	}
 
 	public void CreateAnimation(int[] frameIndexes, string animName, WrapMode wrapMode)

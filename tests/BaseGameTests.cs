@@ -123,6 +123,7 @@ public class BaseGameTests
 		Assert.Equal(start - 125 + game.coinOut, game.credits);
 		Assert.Equal(game.credits, CALRERAGameCenter.GetInt64("CREDITS"));
 		Assert.True(Player.RunUntil(() => Player.Records.Any(r => r.StartsWith("text: BaseText: \n5 H1 pays")), 10));
+		Assert.True(game.rgoList[4].GetGameObjectAtIndex(0, string.Empty).GetComponent<Animation>().isPlaying);	// the winning symbols' clip
 		Assert.True(Player.RunUntil(() => game.creditMeter.meterText.text == game.credits.ToString(), 2));
 
 		// a press during the cycle ends it and spins again

@@ -29,7 +29,6 @@ public class ReelTests
 	{
 		Player.Reset();
 		ReelGameObject rgo = MakeReel(null);
-		Assert.All(rgo.spriteArray, s => Assert.Equal(rgo.transform, s.transform.parent));
 
 		rgo.Spin(5, 0.5f, 1f, false);
 		Player.Run(0.4f);
@@ -93,39 +92,9 @@ public class ReelTests
 	public void PrototypeSpinsFromItsGuiButtonEvaluatesItsPaysCyclesAndIsReadyAgain()
 	{
 		Player.Reset();
-		ReelGameObject[] reels = new ReelGameObject[5];
-		Player.LoadScene(() =>
-		{
-			GameObject root = new GameObject("Machine");
-			new GameObject("Camera").AddComponent<Camera>().transform.parent = root.transform;
-			GameObject parent = new GameObject("Reels");
-			parent.transform.parent = root.transform;
-			new GameObject("Control").AddComponent<ReelControl>().transform.parent = parent.transform;
-			for (int r = 0; r < 5; r++)
-			{
-				GameObject reelGO = new GameObject("Reel" + r);
-				reelGO.transform.parent = parent.transform;
-				reels[r] = reelGO.AddComponent<ReelGameObject>();
-				reels[r].spriteArray = new SpriteGameObject[11];
-				for (int s = 0; s < 11; s++)
-				{
-					SpriteGameObject sgo = SpriteGameObject.CreateSpriteGameObject("sym" + s, Vector3.zero, false);
-					sgo.transform.parent = reelGO.transform;
-					reels[r].spriteArray[s] = sgo;
-				}
-			}
-		});
-		Assert.All(reels, r => Assert.Equal(Enumerable.Range(0, 11), r.SpriteWeightArray[3]));
-		foreach (ReelGameObject r in reels)
-		{
-			AnimationClip clip = new AnimationClip();
-			clip.name = "win";
-			clip.length = 1f;
-			clip.wrapMode = WrapMode.Loop;
-			Animation anim = r.spriteArray[6].GetComponent<Animation>();
-			anim.AddClip(clip, "win");
-			anim.clip = clip;
-		}
+		Player.LoadScene(ExampleScene.BuildPrototype);
+		ReelGameObject[] reels = ExampleScene.reelSets[0].Value;
+		Assert.All(reels, r => Assert.Equal(Enumerable.Range(0, 12), r.SpriteWeightArray[3]));
 		Player.Step();
 
 		GUI.Click("Spin!");
@@ -137,7 +106,7 @@ public class ReelTests
 			r.Spin(6, 0f, 1.2f, false);
 		}
 		Assert.True(Player.RunUntil(() => Player.Records.Contains("error: credits/payline/matchlen = 10,0,3"), 3f));
-		Assert.Equal(new[] { "sym5", "sym6", "sym7" }, Shown(reels[0]));
+		Assert.Equal(new[] { "g", "d", "c" }, Shown(reels[0]));
 		Assert.All(reels.Take(3), r => Assert.True(r.spriteArray[6].GetComponent<Animation>().isPlaying));
 
 		Player.Run(5.5f);
@@ -160,16 +129,27 @@ public class ReelTests
 		{
 			r.Spin(10, 0f, 1.2f, false);
 		}
+		SpriteGameObject lifted = reels[2].spriteArray[10];
+		Transform holder = lifted.transform.parent;
 		Assert.True(Player.RunUntil(() => Player.Records.Contains("log: BONUS!"), 3f));
-		SpriteGameObject lifted = reels[2].GetGameObjectAtIndex(0, string.Empty);
 		Assert.Null(lifted.transform.parent);
+		Assert.Equal(reels[2].transform.position, lifted.transform.position);	// lifted where it stood, the middle row
 		Assert.True(lifted.GetComponent<BoxCollider>());
 		Assert.Equal(lifted.name, lifted.transform.GetChild(0).name);
+		Assert.True(lifted.transform.GetChild(0).GetComponent<Renderer>().enabled);	// its big copy shows
 		Assert.Contains("sound: bonus", Player.Records);
 
-		Assert.True(Player.RunUntil(() => lifted.transform.parent == reels[2].transform, 5f));
+		Assert.True(Player.RunUntil(() => lifted.transform.parent == holder, 5f));
 		Assert.False(lifted.GetComponent<BoxCollider>());
 		Assert.False(lifted.GetComponent<Rigidbody>());
 		Assert.Equal(0, lifted.transform.GetChildCount());
+		// every symbol back on its row
+		foreach (ReelGameObject r in reels)
+		{
+			for (int row = -1; row <= 1; row++)
+			{
+				Assert.Equal(r.transform.position + new Vector3(0, -row * r.symbolHeight, 0), r.GetTransformAtIndex(row).position);
+			}
+		}
 	}
 }
