@@ -178,10 +178,9 @@ public class Example
 			shownCredits = ExampleScene.baseGame.credits;
 			output.WriteLine("credits: " + shownCredits);
 		}
-		CALRERAGameCenter gameCenter = CALRERAGameCenter.FindMgr();
-		if (gameCenter && gameCenter.achievementArr != null)
+		if (ExampleScene.baseGame)
 		{
-			foreach (SpriteGameObject sgo in gameCenter.achievementArr)
+			foreach (SpriteGameObject sgo in ExampleScene.baseGame.menuScreen.gameCenter.achievementArr)
 			{
 				if (sgo.gameObject.activeSelf && achievementsShown.Add(sgo.name))
 				{

@@ -542,18 +542,16 @@ public class ReelControlFSM : MonoBehaviour
 		scatterPayWins = ev.GetScatterPayWins();
 		linePayGroup = ev.GetGroupedPayWins();
 		int total = WinTotal();
-		// a simulated game leaves the player's credits and stats as they were
-		if (!sim)
-		{
-			credits += total - spinPaid;
-			coinOut += total - spinPaid;
-		}
+		int due = total - spinPaid;
 		spinPaid = total;
 
+		// a simulated game leaves the player's credits and stats as they were
 		if (sim)
 		{
 			return;
 		}
+		credits += due;
+		coinOut += due;
 		UpdateCreditMeter();
 		if (spinPaid > 0 && expandingSymbolsDict != null)
 		{
