@@ -134,7 +134,7 @@ public class Example
 		{
 			output.WriteLine(e.Message);
 		}
-		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is InvalidCastException)
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is InvalidCastException || e is OverflowException)
 		{
 			output.WriteLine("bad command: " + line + " (help lists them)");
 		}
@@ -279,7 +279,10 @@ public class Example
 			{
 				sum += v;
 			}
-			at += sum * (1.0f / mf.mesh.vertexCount);
+			// the mesh's centre, scaled as the object is (the stand-in turns nothing)
+			Vector3 centre = sum * (1.0f / mf.mesh.vertexCount);
+			centre.Scale(go.transform.lossyScale);
+			at += centre;
 		}
 		foreach (Camera cam in Camera.allCameras)
 		{

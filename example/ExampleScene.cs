@@ -78,7 +78,8 @@ public static class ExampleScene
 	{
 		AnimationClip clip = new AnimationClip();
 		clip.name = name;
-		clip.length = seconds;
+		// as long as its curve: one key at its end
+		clip.SetCurve("", typeof(Transform), "localScale.z", new AnimationCurve(new Keyframe(seconds, 1)));
 		clip.wrapMode = WrapMode.Once;
 		return clip;
 	}
@@ -223,8 +224,9 @@ public static class ExampleScene
 				string name = "ExpandH" + (h + 1) + "_" + i;
 				GameObject eo = Obj(name, fsRoot, 1600 + 200 * i, 60);
 				SpriteGameObject sprite = Sprite(name + "Sprite", eo, 1600 + 200 * i, 60, 120, 390);
-				Animated(sprite.gameObject, Anim("EXPAND_LOOP", 1)).clip.wrapMode = WrapMode.Loop;
-				Animated(sprite.gameObject, Anim("EXPAND_INTRO", 1));
+				AnimationClip loop = Anim("EXPAND_LOOP", 1);
+				loop.wrapMode = WrapMode.Loop;
+				Animated(sprite.gameObject, Anim("EXPAND_INTRO", 1)).AddClip(loop, loop.name);
 				Particles(name + "Sparks", eo, 1600 + 200 * i, 60);
 				ExpandController ec = expand[h][i] = eo.AddComponent<ExpandController>();
 				ec.expandSGO = sprite;

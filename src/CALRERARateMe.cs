@@ -16,6 +16,7 @@ public class CALRERARateMe : MonoBehaviour {
 				gameCenter.DisableRateMe();
 			}
 			Application.OpenURL("http://itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?id=APP_STORE_ID&onlyLatestVersion=false&type=Purple+Software");
+			Show();
 		} else if (bs == noThanksButton) {
 			if (gameCenter) {
 				gameCenter.ResetRateMeNag();

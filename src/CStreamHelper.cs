@@ -20,7 +20,16 @@ public class CStreamHelper
 
         try
         {
-            stream.Read(buffer, 0, (int)count);
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(buffer, read, (int)count - read);
+                if (n == 0)
+                {
+                    throw new System.IO.EndOfStreamException();
+                }
+                read += n;
+            }
         }
         catch (System.IO.IOException)
         {

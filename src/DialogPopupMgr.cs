@@ -8,6 +8,8 @@ public class DialogPopupMgr : MonoBehaviour
 
 	public void DoDialog(string text, Vector3 position, float time)
 	{
+		// the newer message replaces the one shown, and its timer
+		StopAllCoroutines();
 		StartCoroutine(DialogRoutine(text, position, time));
 	}
 

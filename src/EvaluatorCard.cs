@@ -132,10 +132,11 @@ public class EvaluatorCard {
     }
     
     bool IsStraight(Dictionary<ECardRank, List<SCard>> rankCardDict, Dictionary<ECardSuit, List<SCard>> suitCardDict, int jokerCount) {
-        for (ECardRank k = ECardRank.eCard_2; k <= ECardRank.eCard_10; k++) {
+        // from ace low (ace, 2, 3, 4, 5) to ace high (ten to ace)
+        for (ECardRank k = ECardRank.eCard_2 - 1; k <= ECardRank.eCard_10; k++) {
             int straightCardCount = 0;
             for (ECardRank i = k; i < k + 5; i++)
-                if (rankCardDict.ContainsKey(i))
+                if (rankCardDict.ContainsKey(i < ECardRank.eCard_2 ? ECardRank.eCard_Ace : i))
                     straightCardCount++;
             if (straightCardCount >= 5 - jokerCount)
                 return true;

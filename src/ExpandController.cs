@@ -51,6 +51,7 @@ public class ExpandController : MonoBehaviour
     {
         if(!show)
         {
+            StopAllCoroutines();
             expandSGO.Visible = show;
 
             if(expandLoop)

@@ -76,6 +76,10 @@ public class IosTouches : MonoBehaviour {
 						// I had to change this to the RaycastAll because we have a camera inside the TouchSceenController
 						// so we don't want to treat that as a hit
 						foreach(var hit in hits) {
+							// another camera already saw this object pressed
+							if (this.pressedObjects.Contains(hit.transform.gameObject)) {
+								continue;
+							}
 							if (this.gameObjectToTouchEventsDict.ContainsKey(hit.transform.gameObject)) {
 								this.gameObjectToTouchEventsDict[hit.transform.gameObject].touchDown();
 							} else {
@@ -87,6 +91,10 @@ public class IosTouches : MonoBehaviour {
 					}
 				} else if (pressedObjects.Count > 0) {
 					foreach(var go in pressedObjects) {
+						// destroyed while pressed
+						if (go == null) {
+							continue;
+						}
 						if (this.gameObjectToTouchEventsDict.ContainsKey(go)) {
 							this.gameObjectToTouchEventsDict[go].touchUp();
 						} else {

@@ -181,7 +181,7 @@ public class ReelControl : MonoBehaviour
 		///Ambient audio source
 		AudioSource[] audioSources = this.gameObject.GetComponents<AudioSource>();
 		
-		if(null != audioSources && audioSources.Length > 0)
+		if(null != audioSources && audioSources.Length > 4)
 		{
 			this.ambientSource = audioSources[0];
 			this.ambientSource.loop = true;

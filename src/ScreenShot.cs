@@ -18,7 +18,7 @@ public class ScreenShot : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if(Input.GetKey(KeyCode.S))
+		if(Input.GetKeyDown(KeyCode.S))
 		{
 			string scrName = baseName + shot.ToString() + ".png";
 			Application.CaptureScreenshot(scrName);

@@ -152,7 +152,7 @@ public class SoundMgr : MonoBehaviour
 				}
 			}
 			timeStart -= Time.deltaTime;
-			yield return new WaitForSeconds(1.0f/30.0f);
+			yield return null;
 		}
 		
 		foreach(AudioSource audioS in audioSourceList)
@@ -329,6 +329,7 @@ public class SoundMgr : MonoBehaviour
 				{
 					Debug.Log("audio <"+activeAudio.clip.name + "> playing");
 				}
+				return;
 			}
 		}
 				
@@ -366,7 +367,7 @@ public class SoundMgr : MonoBehaviour
 		
 		if(IsActive(fadeInfo.audioS) == false)
 		{
-			yield return false;
+			yield break;
 		}
 		
 		do

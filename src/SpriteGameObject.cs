@@ -18,6 +18,7 @@ public class SpriteGameObject : MonoBehaviour
 	public AnimDesc[] animDesc = { new AnimDesc() };
 	public float width = 128;
 	public float height = 128;
+	public float frame; // the sheet's frame shown, which the clips animate
 
 	ESpriteImageOriginFlags flags = ESpriteImageOriginFlags.ESIOF_BottomLeft;
 	Texture2D texture; // the stand-in's Material has no mainTexture: the sprite keeps it
@@ -58,6 +59,7 @@ public class SpriteGameObject : MonoBehaviour
 			origin + new Vector3(0, height, 0),
 			origin + new Vector3(width, height, 0),
 		};
+		mesh.triangles = new int[] { 0, 2, 1, 2, 3, 1 };
 		GetComponent<MeshFilter>().mesh = mesh;
 	}
 
@@ -73,7 +75,14 @@ public class SpriteGameObject : MonoBehaviour
 	{
 		AnimationClip clip = new AnimationClip();
 		clip.name = animName;
-		clip.length = frameIndexes.Length / kFrameRate;
+		// a frame each 1/kFrameRate s, the last one held to the clip's end
+		Keyframe[] keys = new Keyframe[frameIndexes.Length + 1];
+		for (int i = 0; i < frameIndexes.Length; i++)
+		{
+			keys[i] = new Keyframe(i / kFrameRate, frameIndexes[i]);
+		}
+		keys[frameIndexes.Length] = new Keyframe(frameIndexes.Length / kFrameRate, frameIndexes[frameIndexes.Length - 1]);
+		clip.SetCurve("", typeof(SpriteGameObject), "frame", new AnimationCurve(keys));
 		clip.wrapMode = wrapMode;
 		GetComponent<Animation>().AddClip(clip, animName);
 	}

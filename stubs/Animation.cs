@@ -9,8 +9,26 @@ namespace UnityEngine
 
 	public sealed class AnimationClip : Object
 	{
-		public float length { get; set; }
+		// As long as its curves: the last key's time.
+		public float length { get; private set; }
 		public WrapMode wrapMode { get; set; }
+
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			foreach (Keyframe k in curve.keys) length = Math.Max(length, k.time);
+		}
+	}
+
+	public struct Keyframe
+	{
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	public sealed class AnimationCurve
+	{
+		public Keyframe[] keys { get; set; }
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 	}
 
 	public sealed class AnimationState

@@ -103,7 +103,7 @@ namespace UnityEngine
 				if (c.owner == this && c.method == methodName) c.stopped = true;
 		}
 
-		internal void StopAllCoroutines()
+		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in Player.routines)
 				if (c.owner == this) c.stopped = true;

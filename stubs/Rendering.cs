@@ -46,6 +46,7 @@ namespace UnityEngine
 	public sealed class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
+		public int[] triangles { get; set; } = new int[0];
 		public int vertexCount { get { return vertices.Length; } }
 	}
 

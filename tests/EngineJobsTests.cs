@@ -37,6 +37,10 @@ public class EngineJobsTests
 		for (int i = 0; i < 9; i++)
 			mgr.PlaySound("loop", true);
 		Assert.Contains("warning: Ran out of audio sources!", Player.Records);
+		// a fading spin sound finds no source either, and nothing fails
+		mgr.PlayOrResetClipWaitAndFadeDown(Clip("spin", 1f), 1f, 1f, 0.5f, 0.1f);
+		Player.Step();
+		Assert.DoesNotContain(Player.Records, r => r.StartsWith("error"));
 		mgr.StopSound("loop");
 		Player.Step();
 		mgr.PlaySound("bling");
@@ -92,7 +96,7 @@ public class EngineJobsTests
 			spins.soundEffect = Clip("retrigger", 0.5f);
 			AnimationClip clip = new AnimationClip();
 			clip.name = "show";
-			clip.length = 1f;
+			clip.SetCurve("", typeof(Transform), "localScale.z", new AnimationCurve(new Keyframe(1f, 1)));
 			Animation anim = go.AddComponent<Animation>();
 			anim.AddClip(clip, "show");
 			anim.clip = clip;
@@ -237,6 +241,8 @@ public class EngineJobsTests
 		Player.Step();
 		Player.Step();
 		Input.SetKey(KeyCode.S, false);
+		Player.Step();
+		Input.SetKey(KeyCode.S, true);
 		Player.Step();
 		Assert.Equal(new[] { "screenshot: ScreenShot0.png", "screenshot: ScreenShot1.png" }, Player.Records.FindAll(r => r.StartsWith("screenshot")));
 		Assert.True(System.IO.File.Exists("ScreenShot1.png"));

@@ -9,8 +9,9 @@ public class SmallClassesTests
 {
 	class Listener : MonoBehaviour
 	{
-		public int presses;
+		public int presses, downs;
 		void ButtonPressed(ButtonScript bs) { presses++; }
+		void OnMouseDown() { downs++; }
 	}
 
 	class MoveCallBack : IMoveStartedCallBack
@@ -54,6 +55,7 @@ public class SmallClassesTests
 	[InlineData("8H 8D 3S 3C XX", ECardHand.eHand_FullHouse)]
 	[InlineData("2H 7H 9H JH XX", ECardHand.eHand_Flush)]
 	[InlineData("2H 3D 4S 5C XX", ECardHand.eHand_Straight)]
+	[InlineData("AH 2D 3S 4C 5D", ECardHand.eHand_Straight)]
 	[InlineData("2H 2D 5S 9C KD", ECardHand.eHand_Pair)]
 	[InlineData("2H 4D 6S 8C KD", ECardHand.eHand_NoMatch)]
 	public void CardHandsWithJokersRankAndPayWithWeightedMultipliers(string hand, ECardHand expected)
@@ -129,11 +131,18 @@ public class SmallClassesTests
 
 	static readonly byte[] signature = { 0x8A, 0x4D, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
 
+	// hands over at most three bytes a read, as a network stream may
+	class TrickleStream : MemoryStream
+	{
+		public TrickleStream(byte[] data) : base(data) { }
+		public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 3)); }
+	}
+
 	[Fact]
 	public void MngStreamReadsItsSignatureAndChunksTypedByName()
 	{
 		Player.Reset();
-		MemoryStream stream = new MemoryStream(signature.Concat(Chunk("bKGD", 0, 7)).Concat(Chunk("TERM", 3, 0, 0, 1)).Concat(Chunk("MEND")).ToArray());
+		MemoryStream stream = new TrickleStream(signature.Concat(Chunk("bKGD", 0, 7)).Concat(Chunk("TERM", 3, 0, 0, 1)).Concat(Chunk("MEND")).ToArray());
 
 		new CMngHeader().Read(stream);
 		CBKGDChunk background = new CBKGDChunk(new CMNGChunk(stream));
@@ -158,6 +167,8 @@ public class SmallClassesTests
 		Assert.Throws<ApplicationException>(() => new CMngHeader().Read(new MemoryStream(png)));
 		Assert.Throws<ApplicationException>(() => new CTERMChunk(mend));
 		Assert.Throws<ApplicationException>(() => new CBKGDChunk(mend));
+		// a file cut short in a chunk's data
+		Assert.Throws<EndOfStreamException>(() => new CMNGChunk(new MemoryStream(Chunk("bKGD", 0, 7).Take(9).ToArray())));
 	}
 
 	[Theory]
@@ -173,11 +184,14 @@ public class SmallClassesTests
 		Player.LoadScene(() =>
 		{
 			cam = Make<Camera>("camera", new Vector3(0, 0, -100));
+			// a second camera that sees the button too: a touch still presses it once
+			Make<Camera>("camera2", new Vector3(0, 0, -100));
 			Make<IosTouches>("touches", Vector3.zero);
 			SpriteGameObject sgo = Make<SpriteGameObject>("button", new Vector3(200, 100, 0));
 			button = sgo.gameObject.AddComponent<ButtonScript>();
 			button.toggleButtonType = toggle;
 			listener = Make<Listener>("listener", Vector3.zero);
+			listener.gameObject.AddComponent<BoxCollider>().size = new Vector3(2000, 2000, 1);
 		});
 		button.AddListener(listener.gameObject);
 		button.Enable(enabled);
@@ -189,6 +203,7 @@ public class SmallClassesTests
 
 		Assert.Equal(presses, listener.presses);
 		Assert.Equal(state, button.ButtonState);
+		Assert.Equal(1, listener.downs);
 
 		Input.SetKey(KeyCode.Escape, true);
 		Player.Step();
@@ -310,7 +325,9 @@ public class SmallClassesTests
 		Player.Reset();
 		BucketController bucket = null;
 		Player.LoadScene(() => bucket = Make<BucketController>("bucket", Vector3.zero));
-		bucket.GetComponent<Animation>().clip = new AnimationClip { name = "dump", length = 0.5f };
+		AnimationClip dump = new AnimationClip { name = "dump" };
+		dump.SetCurve("", typeof(Transform), "localScale.z", new AnimationCurve(new Keyframe(0.5f, 1)));
+		bucket.GetComponent<Animation>().clip = dump;
 		int done = 0;
 		bucket.bucketDoneCB += () => done++;
 
