@@ -74,7 +74,7 @@ public static class ExampleScene
 		return AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
 	}
 
-	static AnimationClip Anim(string name, float seconds)
+	public static AnimationClip Anim(string name, float seconds)
 	{
 		AnimationClip clip = new AnimationClip();
 		clip.name = name;

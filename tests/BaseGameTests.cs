@@ -15,8 +15,7 @@ static class Scene
 		game.baseCam = go.AddComponent<Camera>();
 		game.lineBetText = new GameObject(name + "Text").AddComponent<TextMesh>();
 		game.freeSpinText = new GameObject(name + "Spins").AddComponent<TextMesh>();
-		game.symbolAnimation = new AnimationClip();
-		game.symbolAnimation.SetCurve("", typeof(Transform), "localScale.z", new AnimationCurve(new Keyframe(0.5f, 1)));
+		game.symbolAnimation = ExampleScene.Anim("", 0.5f);
 		game.rgoList = new List<ReelGameObject>();
 		for (int i = 0; i < 5; i++)
 			game.rgoList.Add(new GameObject(name + "Reel" + i).AddComponent<ReelGameObject>());

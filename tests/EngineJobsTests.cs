@@ -94,9 +94,7 @@ public class EngineJobsTests
 			GameObject go = new GameObject("Retrigger");
 			spins = go.AddComponent<RetriggerSpins>();
 			spins.soundEffect = Clip("retrigger", 0.5f);
-			AnimationClip clip = new AnimationClip();
-			clip.name = "show";
-			clip.SetCurve("", typeof(Transform), "localScale.z", new AnimationCurve(new Keyframe(1f, 1)));
+			AnimationClip clip = ExampleScene.Anim("show", 1f);
 			Animation anim = go.AddComponent<Animation>();
 			anim.AddClip(clip, "show");
 			anim.clip = clip;

@@ -325,9 +325,7 @@ public class SmallClassesTests
 		Player.Reset();
 		BucketController bucket = null;
 		Player.LoadScene(() => bucket = Make<BucketController>("bucket", Vector3.zero));
-		AnimationClip dump = new AnimationClip { name = "dump" };
-		dump.SetCurve("", typeof(Transform), "localScale.z", new AnimationCurve(new Keyframe(0.5f, 1)));
-		bucket.GetComponent<Animation>().clip = dump;
+		bucket.GetComponent<Animation>().clip = ExampleScene.Anim("dump", 0.5f);
 		int done = 0;
 		bucket.bucketDoneCB += () => done++;
 
