@@ -145,8 +145,8 @@ public class CALRERAGameCenter : MonoBehaviour {
 		string loKeyName = keyName +"_low";
 		string hiKeyName = keyName +"_high";
 		
-		PlayerPrefs.SetInt(loKeyName, (int)(val & (uint)0xFFFFFFFF));
-		PlayerPrefs.SetInt(hiKeyName, (int)(val>>32 & (uint)0xFFFFFFFF));
+		PlayerPrefs.SetInt(loKeyName, (int)(val & 0xFFFFFFFF));
+		PlayerPrefs.SetInt(hiKeyName, (int)(val>>32 & 0xFFFFFFFF));
 	}
 	
 	public static long GetInt64(string keyName, long defVal = 0) {
@@ -154,11 +154,10 @@ public class CALRERAGameCenter : MonoBehaviour {
 		string hiKeyName = keyName +"_high";
 		
 		
-		long low = (uint)PlayerPrefs.GetInt(loKeyName, (int)(defVal & (uint)0xFFFFFFFF));
+		long low = (uint)PlayerPrefs.GetInt(loKeyName, (int)(defVal & 0xFFFFFFFF));
 		long high = (uint)PlayerPrefs.GetInt(hiKeyName, (int)(defVal>>32));
 
-		long res = ((long)high << 32) | low;
-		return res;
+		return (high << 32) | low;
 	}
 	
 	public static void SetInt32(string keyName, int val) {		

@@ -75,7 +75,7 @@ public class CStreamHelper
 
         for (int ctr = (offset + uintLengthInBytes) - 1, ctr2 = 0; ctr >= offset; --ctr, ++ctr2)
         {
-            result |= ((uint)buffer[ctr] << (int)(ctr2 * 8));
+            result |= ((uint)buffer[ctr] << (ctr2 * 8));
         }
 
         offset = offset + uintLengthInBytes;

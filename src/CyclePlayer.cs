@@ -34,8 +34,7 @@ public class CyclePlayer
 			t.rcFSM.HideLines();
 			t.rcFSM.lineBetText.text = "\nBonus pays "+t.additionalCreditsWon+" credits";
 			
-			float sleepWait = (Mathf.Floor(2f/t.rcFSM.symbolAnimation.length)+1) * t.rcFSM.symbolAnimation.length;
-			t.sleepWait = sleepWait;
+			t.sleepWait = (Mathf.Floor(2f/t.rcFSM.symbolAnimation.length)+1) * t.rcFSM.symbolAnimation.length;
 		}
 		
 		public override void DoBeforeLeaving(CyclePlayer t)
@@ -114,8 +113,7 @@ public class CyclePlayer
 				t.linePayGroup[t.linePayIndex].LinePayWinList[0].Pay.Match.Length,
 				credits2, numLinesSimul*multiplier);
 			
-			float myrand = (Mathf.Floor(2f/animLen)+1) * animLen;
-			t.sleepWait = myrand;
+			t.sleepWait = (Mathf.Floor(2f/animLen)+1) * animLen;
 	    }
 		
 		public override void DoBeforeLeaving(CyclePlayer t)

@@ -420,7 +420,7 @@ public class MenuScreen : MonoBehaviour
 
         if (baseGameControlFSM != null && baseGameControlFSM.coinIn > 0)
         {
-            payOutPer = (float)(baseGameControlFSM.coinOut / (float)baseGameControlFSM.coinIn);
+            payOutPer = baseGameControlFSM.coinOut / (float)baseGameControlFSM.coinIn;
 
             if (statsText)
             {

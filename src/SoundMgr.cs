@@ -426,8 +426,7 @@ public class SoundMgr : MonoBehaviour
 
 	public AudioSource GetSourceFromClip(AudioClip ac)
 	{
-		AudioSource audioS = unmanagedClipToSourceDict[ac];
-		return audioS;
+		return unmanagedClipToSourceDict[ac];
 	}
 
 	public void ReleaseUnmanaged(AudioClip ac)

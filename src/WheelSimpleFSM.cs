@@ -334,9 +334,7 @@ public class WheelSimpleFSM : MonoBehaviour, IWheel {
 
 	Vector3 AdjustedMousePos() 
 	{
-		Vector3 ret = Input.mousePosition - new Vector3(Screen.width*0.5f, 0, 0);
-		
-		return ret;
+		return Input.mousePosition - new Vector3(Screen.width*0.5f, 0, 0);
 	}
 
     float AngChange(Vector3 newPos) 
@@ -483,8 +481,7 @@ public class WheelSimpleFSM : MonoBehaviour, IWheel {
 		int credits = idx * betPerLine;
 		
 		List<int> indices = valueToStopIndexDict[credits];
-		int indCount = indices.Count;
-		int randomStopIndex = indices[UnityEngine.Random.Range(0, indCount)];
+		int randomStopIndex = indices[UnityEngine.Random.Range(0, indices.Count)];
 		
 		total += awardValues[randomStopIndex];
 		

@@ -331,7 +331,7 @@ public class WitchFreeSpinFSM : ReelControlFSM
 		{
 			gamesPlayed++;
 			
-			int temp = SimGame(0, (int)curLineBetIndex,	(int)curLineBet, 5);
+			int temp = SimGame(0, curLineBetIndex,	curLineBet, 5);
 			moneyWon += temp;
 			if (temp > biggestBaseGameWin)
 				biggestBaseGameWin = temp;
@@ -420,7 +420,7 @@ public class WitchFreeSpinFSM : ReelControlFSM
                     stops.Add(stop);
                 }
 
-                ev.SetStopsAndBet(stops, (int)GetNumLinesPlayed(), numLines, betPerLine);
+                ev.SetStopsAndBet(stops, GetNumLinesPlayed(), numLines, betPerLine);
 
                 Evaluate(true);
 
@@ -453,7 +453,7 @@ public class WitchFreeSpinFSM : ReelControlFSM
                     }
                 }
 
-                ev.SetStopsAndBet(stops, (int)GetNumLinesPlayed(), numLines, betPerLine);
+                ev.SetStopsAndBet(stops, GetNumLinesPlayed(), numLines, betPerLine);
 
                 Evaluate(true);
             }

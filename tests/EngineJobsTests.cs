@@ -6,8 +6,7 @@ public class EngineJobsTests
 {
 	static AudioClip Clip(string name, float seconds)
 	{
-		AudioClip clip = AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
-		return clip;
+		return AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
 	}
 
 	static SoundMgr MakeSoundMgr(params AudioClip[] clips)
