@@ -10,8 +10,8 @@ public class AndroidMediaBackgroundAudioPlayer {
     {
         m_isPlaying = false;
 
-        AndroidJavaClass videoPlayerClass   = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activity          = videoPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayerClass   = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject activity          = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
 		
         AndroidJavaObject assetManager      = activity.Call<AndroidJavaObject>("getAssets");
         AndroidJavaObject afd               = assetManager.Call<AndroidJavaObject>("openFd", fileName);

@@ -65,15 +65,15 @@ public class CyclePlayer
 			int creditsWon = t.scatterPayWon;
 			t.rcFSM.lineBetText.text = "\nScatter pays ";
 			
-			float myrand = 0.001f;
+			float sleepWait = 0.001f;
 			
 			if(creditsWon>0)
 			{
 				t.rcFSM.lineBetText.text = "\nScatter pays "+creditsWon+" credits";
 				
-				myrand = (Mathf.Floor(2f/t.rcFSM.symbolAnimation.length)+1) * t.rcFSM.symbolAnimation.length;
+				sleepWait = (Mathf.Floor(2f/t.rcFSM.symbolAnimation.length)+1) * t.rcFSM.symbolAnimation.length;
 			}
-			t.sleepWait = myrand;
+			t.sleepWait = sleepWait;
 		}
 		
 		public override void DoBeforeLeaving(CyclePlayer t)
@@ -100,7 +100,7 @@ public class CyclePlayer
 			float animLen = t.rcFSM.ShowGroupedPay( t.linePayGroup[t.linePayIndex]);
 			animLen = t.rcFSM.symbolAnimation.length;
 			int credits = t.linePayGroup[t.linePayIndex].LinePayWinList[0].Pay.Pay * t.linePayGroup[t.linePayIndex].LinePayWinList[0].LineBet;
-			int credits2 = credits;
+			int lineCredits = credits;
 			int multiplier = 1;
 			multiplier = t.linePayGroup[t.linePayIndex].Multiplier;
 			credits *= multiplier;
@@ -111,7 +111,7 @@ public class CyclePlayer
 			t.rcFSM.lineBetText.text = t.rcFSM.FormatLinePayText(
 				t.linePayGroup[t.linePayIndex].LinePayWinList[0].Pay.Match[0],
 				t.linePayGroup[t.linePayIndex].LinePayWinList[0].Pay.Match.Length,
-				credits2, numLinesSimul*multiplier);
+				lineCredits, numLinesSimul*multiplier);
 			
 			t.sleepWait = (Mathf.Floor(2f/animLen)+1) * animLen;
 	    }

@@ -52,8 +52,8 @@ public class HelpPaysMenu : MonoBehaviour {
 	void Update() {
 		// tap 20x to display device ID
 		if (gameObject.GetComponent<Camera>().enabled && Input.touchCount > 0) {
-			Touch C = Input.touches[0];
-			if (C.phase == TouchPhase.Ended) {
+			Touch touch = Input.touches[0];
+			if (touch.phase == TouchPhase.Ended) {
 				taps++;
 				if (taps>20 && deviceID != null)
 					deviceID.text = SystemInfo.deviceUniqueIdentifier;

@@ -70,9 +70,9 @@ public class testCode: MonoBehaviour
         {
             UnityEngine.Object[] all = Resources.FindObjectsOfTypeAll(typeof(Material));
 
-            for (int nextMat = 0; nextMat < all.Length; nextMat++)
+            for (int i = 0; i < all.Length; i++)
             {
-                Material nextmat = all[nextMat] as Material;
+                Material nextmat = all[i] as Material;
 
                 if (nextmat)
                     Debug.LogError("DUMP: material " + nextmat.name + "," + nextmat);

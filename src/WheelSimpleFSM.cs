@@ -477,8 +477,8 @@ public class WheelSimpleFSM : MonoBehaviour, IWheel {
 		int total = initialCredits;
 		this.betPerLine = betPerLine;
 		SetAwardValues();
-		int idx = rng.ValueFromWeighted(wheelValWList[this.numScatters]);
-		int credits = idx * betPerLine;
+		int creditsPerLine = rng.ValueFromWeighted(wheelValWList[this.numScatters]);
+		int credits = creditsPerLine * betPerLine;
 		
 		List<int> indices = valueToStopIndexDict[credits];
 		int randomStopIndex = indices[UnityEngine.Random.Range(0, indices.Count)];

@@ -110,15 +110,15 @@ public class WitchFreeSpinFSM : ReelControlFSM
         if (lockedReelList.Count > 0)
             return false;
 
-        KeyValuePair<int, int> symNext;
-        symNext = new KeyValuePair<int, int>();
+        KeyValuePair<int, int> reelAndRow;
+        reelAndRow = new KeyValuePair<int, int>();
 
-        if (!lockedReelList.Contains(1) && ev.HasSymbol (1, ESymbols.eSymWild, out symNext))
+        if (!lockedReelList.Contains(1) && ev.HasSymbol (1, ESymbols.eSymWild, out reelAndRow))
         {
             return true;
         }
 
-        if (!lockedReelList.Contains(3) && ev.HasSymbol(3, ESymbols.eSymWild, out symNext))
+        if (!lockedReelList.Contains(3) && ev.HasSymbol(3, ESymbols.eSymWild, out reelAndRow))
         {
             return true;
         }
@@ -282,19 +282,19 @@ public class WitchFreeSpinFSM : ReelControlFSM
 	{
 	    ESymbols ret = ESymbols.eInvalid;
 	
-	    int v_rn = rng.GetRange(0, 1000);
+	    int randVal = rng.GetRange(0, 1000);
 	
-	    if (v_rn > 950)
+	    if (randVal > 950)
 	    {
             ret = ESymbols.eSymWild;
 	    }
-        else if (v_rn > 800)
+        else if (randVal > 800)
         {
             ret = ESymbols.eSymProgressive;
         }
         else
 	    {
-	        int remain = v_rn % 4;
+	        int remain = randVal % 4;
 
 		    if (remain == 0)
 		    {
@@ -405,13 +405,13 @@ public class WitchFreeSpinFSM : ReelControlFSM
         int counter = numScatters;
         while ( counter-- > 0 )
 	    {
-            int iForLoop = 1;
+            int numTries = 1;
 
             if (fantasyMode)
-                iForLoop = 3;
+                numTries = 3;
 
 	        List<int> stops = new List<int>();
-            for (int i = 0; i < iForLoop; i++)
+            for (int i = 0; i < numTries; i++)
             {
                 stops.Clear();
                 for (int reel = 0; reel < 5; ++reel)
@@ -530,10 +530,10 @@ public class WitchFreeSpinFSM : ReelControlFSM
             else
             {
                 // magic handling
-                List<KeyValuePair<int, int>> lbk = t.ev.GetSymbols(ESymbols.eSymBonus4);
-                if (lbk.Count > 0)
+                List<KeyValuePair<int, int>> magicSymbols = t.ev.GetSymbols(ESymbols.eSymBonus4);
+                if (magicSymbols.Count > 0)
                 {
-                    Transform magicTransform = t.rgoList[lbk[0].Key].GetTransformAtIndex(-lbk[0].Value);
+                    Transform magicTransform = t.rgoList[magicSymbols[0].Key].GetTransformAtIndex(-magicSymbols[0].Value);
                     wrcf.bucketMagic.transform.position = magicTransform.position + new Vector3(0.0f, 0.0f, 10.0f);
                     wrcf.bucketMagic.Play();
                 }
