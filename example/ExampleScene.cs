@@ -69,7 +69,7 @@ public static class ExampleScene
 		return go.AddComponent<ParticleSystem>();
 	}
 
-	static AudioClip Clip(string name, float seconds)
+	public static AudioClip Clip(string name, float seconds)
 	{
 		return AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
 	}

@@ -4,11 +4,6 @@ using Xunit;
 
 public class EngineJobsTests
 {
-	static AudioClip Clip(string name, float seconds)
-	{
-		return AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
-	}
-
 	static SoundMgr MakeSoundMgr(params AudioClip[] clips)
 	{
 		SoundMgr mgr = null;
@@ -24,7 +19,7 @@ public class EngineJobsTests
 	public void SoundPlaysByNameOnceAndRecyclesItsPool()
 	{
 		Player.Reset();
-		SoundMgr mgr = MakeSoundMgr(Clip("bling", 0.5f), Clip("loop", 0.5f));
+		SoundMgr mgr = MakeSoundMgr(ExampleScene.Clip("bling", 0.5f), ExampleScene.Clip("loop", 0.5f));
 		mgr.PlaySound("BLING");
 		mgr.PlaySoundOnce("bling");
 		Assert.Single(Player.Records.FindAll(r => r == "sound: bling"));
@@ -37,7 +32,7 @@ public class EngineJobsTests
 			mgr.PlaySound("loop", true);
 		Assert.Contains("warning: Ran out of audio sources!", Player.Records);
 		// a fading spin sound finds no source either, and nothing fails
-		mgr.PlayOrResetClipWaitAndFadeDown(Clip("spin", 1f), 1f, 1f, 0.5f, 0.1f);
+		mgr.PlayOrResetClipWaitAndFadeDown(ExampleScene.Clip("spin", 1f), 1f, 1f, 0.5f, 0.1f);
 		Player.Step();
 		Assert.DoesNotContain(Player.Records, r => r.StartsWith("error"));
 		mgr.StopSound("loop");
@@ -50,7 +45,7 @@ public class EngineJobsTests
 	public void SoundFadeStopsAndUnmanagedClipsReturnToThePool()
 	{
 		Player.Reset();
-		AudioClip loop = Clip("loop", 1f);
+		AudioClip loop = ExampleScene.Clip("loop", 1f);
 		SoundMgr mgr = MakeSoundMgr(loop);
 		mgr.PlayClip(loop, true);
 		mgr.FadeStopAll(0.5f);
@@ -92,7 +87,7 @@ public class EngineJobsTests
 		{
 			GameObject go = new GameObject("Retrigger");
 			spins = go.AddComponent<RetriggerSpins>();
-			spins.soundEffect = Clip("retrigger", 0.5f);
+			spins.soundEffect = ExampleScene.Clip("retrigger", 0.5f);
 			AnimationClip clip = ExampleScene.Anim("show", 1f);
 			Animation anim = go.AddComponent<Animation>();
 			anim.AddClip(clip, "show");

@@ -240,7 +240,7 @@ public class SmallClassesTests
 			Make<SoundMgr>("sound", Vector3.zero);
 			expand = Make<ExpandController>("expand", Vector3.zero);
 			expand.expandSGO = Make<SpriteGameObject>("overlay", Vector3.zero);
-			expand.expandLoop = AudioClip.Create("expandLoop", 44100, 1, 44100, false);
+			expand.expandLoop = ExampleScene.Clip("expandLoop", 1f);
 		});
 		Renderer overlay = expand.expandSGO.GetComponent<Renderer>();
 		Player.Step();
